@@ -1,0 +1,32 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+/// <summary>
+/// Records which row and column trigger a tile passes through, and whether it touched the grid.
+/// </summary>
+public class ElementLocation : MonoBehaviour
+{
+    public int row;
+    public int column;
+    public bool inGridTrue;
+
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        // Strips digits from the parent name, so "C3" and "C" both count as a column parent; the
+        // trigger's own name must be its number.
+        string name = Regex.Replace(col.transform.parent.name, "[0-9]", string.Empty);
+
+        if (name == "C")
+        {
+            column = System.Convert.ToInt32(col.gameObject.name);
+        }
+        else if (name == "R")
+        {
+            row = System.Convert.ToInt32(col.gameObject.name);
+        }
+        else if (name == "Grid")
+        {
+            inGridTrue = true;
+        }
+    }
+}
