@@ -183,20 +183,20 @@ public class Combat : MonoBehaviour
 
     /// <summary>
     /// Resetting storyTimer and setting progressing true stops Update from calling this again every
-    /// frame.
+    /// frame; no encounter is asked for past the last Dialogue.
     /// </summary>
     public void Story()
     {
+        progressing = true;
+        storyTimer = 0;
         if (!combat)
         {
-            progressing = true;
             TextBar.SetActive(true);
-            storyTimer = 0;
             leftRigth[0].SetActive(true);
             leftRigth[1].SetActive(true);
             leftRigth[2].SetActive(true);
         }
-        else SpawnStoryEnemy();
+        else if (enemyEncounter < Dialogue.Length) SpawnStoryEnemy();
     }
 
     public void ChangeMap(int lvl)
