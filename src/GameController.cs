@@ -387,13 +387,25 @@ public class GameController : MonoBehaviour
             columnListGO.Clear();
         }
 
-        // If nothing matched, swapping is allowed again right away; otherwise WaitMazine allows it
-        // after the refill starts.
-        if (killRow || killColumn)
+        // If nothing matched, or the match ended the fight and hid the board, swapping is allowed
+        // again right away; otherwise WaitMazine allows it after the refill starts.
+        if ((killRow || killColumn) && gameObject.activeInHierarchy)
         {
             StartCoroutine(WaitMazine());
         }
         else canSwap = true;
+    }
+
+    /// <summary>
+    /// The board hides when a fight ends, maybe mid-swap; the next fight starts with no swap under
+    /// way and no tile clicked.
+    /// </summary>
+    void OnDisable()
+    {
+        canSwap = true;
+        swap = false;
+        currentClick = null;
+        lastClick = null;
     }
 
     /// <summary>
