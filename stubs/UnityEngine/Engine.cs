@@ -11,7 +11,7 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> scene = new List<GameObject>();
-        internal static readonly List<Object> destroying = new List<Object>();
+        internal static readonly List<GameObject> destroying = new List<GameObject>();
         internal static bool loaded;
         internal static int frameCount;
 
@@ -65,9 +65,7 @@ namespace UnityEngine
                 if (Runs(behaviour) && behaviour.started) behaviour.Send("Update");
             foreach (var coroutine in Behaviours().SelectMany(b => b.routines).ToList())
                 if (coroutine.Due) coroutine.Step();
-            foreach (var obj in destroying.ToList())
-                if (obj is GameObject gameObject) Remove(gameObject);
-                else if (obj is Component component) component.gameObject.components.Remove(component);
+            foreach (var gameObject in destroying.ToList()) Remove(gameObject);
             destroying.Clear();
             Input.Clear();
         }

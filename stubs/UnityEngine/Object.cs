@@ -15,7 +15,7 @@ namespace UnityEngine
         public virtual string name { get; set; }
 
         /// <summary>Takes effect at the end of the frame.</summary>
-        public static void Destroy(Object obj) => Engine.destroying.Add(obj);
+        public static void Destroy(GameObject obj) => Engine.destroying.Add(obj);
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
             => Engine.Copy(original, position, rotation);
