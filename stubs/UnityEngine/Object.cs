@@ -40,11 +40,10 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
+        internal readonly Transform ownTransform = new Transform();
         public int layer;
 
         public GameObject() : this("New Game Object") { }
-
-        internal readonly Transform ownTransform = new Transform();
 
         public GameObject(string name)
         {
