@@ -36,7 +36,9 @@ public class GameTests
 
     Text Timer() => game.Find("Timer").GetComponent<Text>();
 
-    float Offset(int background) => game.Find("Background " + background).transform.GetChild(0).GetComponent<MeshRenderer>().material.GetTextureOffset("_MainTex").x;
+    OffsetScroller Scroller(int background) => game.Find("Background " + background).transform.GetChild(0).GetComponent<OffsetScroller>();
+
+    float Offset(int background) => Scroller(background).GetComponent<MeshRenderer>().material.GetTextureOffset("_MainTex").x;
 
     Transform[] Tiles() => game.Find("Tiles").transform.Cast<Transform>().ToArray();
 
@@ -192,7 +194,7 @@ public class GameTests
         Assert.True(Shown("Board") && Shown("Enemy") && Timer().enabled && game.Find("HpBar").GetComponent<Image>().enabled);
         Assert.Equal(100, TheEnemy().hp);
         Assert.InRange(float.Parse(Timer().text), 60.9f, 61);
-        Assert.All(new[] { 1, 2 }, i => Assert.False(game.Find("Background " + i).transform.GetChild(0).GetComponent<OffsetScroller>().move));
+        Assert.All(new[] { 1, 2 }, i => Assert.False(Scroller(i).move));
     }
 
     [Fact]
@@ -295,7 +297,7 @@ public class GameTests
         Swap(1, 3, 1, 4);
         Assert.Empty(Tiles());
         Assert.False(Shown("Enemy") || Timer().enabled);
-        Assert.True(game.Find("Background 1").transform.GetChild(0).GetComponent<OffsetScroller>().move);
+        Assert.True(Scroller(1).move);
         Assert.Equal(new[] { 2 }, LevelsShown());
         game.Wait(1.1f);
         Assert.Contains("foggy river", Passage());
