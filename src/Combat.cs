@@ -65,7 +65,7 @@ public class Combat : MonoBehaviour
         if (timerOn)
         {
             timer -= Time.deltaTime;
-            timerText.text = string.Format(timer.ToString(), "00:00");
+            timerText.text = timer.ToString("00:00");
 
             if (timer <= 0)
             {

@@ -135,8 +135,11 @@ public class GameController : MonoBehaviour
         bool killRow = false;
         bool killColumn = false;
 
-        // These tables are appended to on every call and never cleared, so only the first six
-        // entries are ever read.
+        // The tables are built afresh on every call, so they hold this board alone and never grow.
+        rows.Clear();
+        columns.Clear();
+        rowsTrans.Clear();
+        columnsTrans.Clear();
         for (int i = 0; i < 6; i++)
         {
             List<int> rowA = new List<int>();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -193,7 +194,7 @@ public class GameTests
         Assert.Equal(new[] { "Sound 2" }, Playing());
         Assert.True(Shown("Board") && Shown("Enemy") && Timer().enabled && game.Find("HpBar").GetComponent<Image>().enabled);
         Assert.Equal(100, TheEnemy().hp);
-        Assert.InRange(float.Parse(Timer().text), 60.9f, 61);
+        Assert.Equal("00:61", Timer().text);
         Assert.All(new[] { 1, 2 }, i => Assert.False(Scroller(i).move));
     }
 
@@ -212,7 +213,7 @@ public class GameTests
         {
             combat.CombatStart();
             game.Wait(0.02f);
-            Assert.InRange(float.Parse(Timer().text), seconds - 0.1f, seconds);
+            Assert.Equal($"00:{seconds}", Timer().text);
             Assert.Equal(turn, TheEnemy().transform.rotation.y);
             Assert.Equal((1, 2), (TheEnemy().TakesDamage(0, strong), TheEnemy().TakesDamage(0, weak)));
             combat.EndCombat();
@@ -251,6 +252,9 @@ public class GameTests
         Assert.All(run, tile => Assert.True(tile == null));
         game.Wait(2);
         Assert.All(Enumerable.Range(1, 6), column => Assert.Equal(6, Tiles().Count(t => t.GetComponent<ElementLocation>().column == column)));
+        // The settled board is scanned every frame, and its tables hold that board's six rows alone.
+        var rowsTable = typeof(GameController).GetField("rows", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(6, ((System.Collections.IList)rowsTable.GetValue(game.Find("Board").GetComponent<GameController>())).Count);
     }
 
     [Theory]
@@ -328,9 +332,9 @@ public class GameTests
     public void TimerRunningOutIsGameOver()
     {
         ToFirstFight();
-        float left = float.Parse(Timer().text);
+        Assert.Equal("00:57", Timer().text);
         game.Wait(1);
-        Assert.InRange(float.Parse(Timer().text), left - 1.01f, left - 0.99f);
+        Assert.Equal("00:56", Timer().text);
         Assert.True(Shown("Game"));
         game.Wait(58);
         Assert.True(Shown("Ending Screen") && Shown("Game Over"));
