@@ -36,15 +36,12 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object { }
 
+    /// <summary>Plays no animation: it holds the controller, and a parameter set on it goes nowhere.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-        public void SetBool(string name, bool value) => bools[name] = value;
-
-        public bool GetBool(string name) => bools.GetValueOrDefault(name);
+        public void SetBool(string name, bool value) { }
     }
 
     public static class Resources
