@@ -43,7 +43,7 @@ public class Combat : MonoBehaviour
     [SerializeField]
     private GameObject[] levels, bgs;
     bool combat;
-    int leftCliks = 0, rightCliks = 0;
+    int leftClicks = 0, rightClicks = 0;
 
     private void Awake()
     {
@@ -51,8 +51,8 @@ public class Combat : MonoBehaviour
         progressing = true;
         print(progressing);
         combat = false;
-        rightCliks = 0;
-        leftCliks = 0;
+        rightClicks = 0;
+        leftClicks = 0;
     }
 
     /// <summary>
@@ -103,40 +103,40 @@ public class Combat : MonoBehaviour
         TextBar.SetActive(false);
         for (int i = 0; i < levels.Length; i++) levels[i].SetActive(false);
 
-        if (leftCliks == 0)
+        if (leftClicks == 0)
         {
             levels[0].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
-        else if (leftCliks == 1)
+        else if (leftClicks == 1)
         {
             levels[1].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
-        else if (leftCliks == 2)
+        else if (leftClicks == 2)
         {
             levels[1].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
-        else if (leftCliks == 3)
+        else if (leftClicks == 3)
         {
             levels[2].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
-        else if (leftCliks == 4)
+        else if (leftClicks == 4)
         {
             levels[2].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
-        else if (leftCliks == 5)
+        else if (leftClicks == 5)
         {
             levels[3].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
-        else if (leftCliks == 6)
+        else if (leftClicks == 6)
         {
             levels[4].SetActive(true);
-            leftCliks+=1;
+            leftClicks+=1;
         }
 
         // Unlike Right, Left never sets combat, so the next Story() shows the path choices again
@@ -159,21 +159,21 @@ public class Combat : MonoBehaviour
         for (int i = 0; i < levels.Length; i++) levels[i].SetActive(false);
 
 
-        if (rightCliks == 0)
+        if (rightClicks == 0)
         {
             levels[1].SetActive(true);
-            rightCliks+=1;
+            rightClicks+=1;
 
         }
-        else if (rightCliks == 1)
+        else if (rightClicks == 1)
         {
             levels[2].SetActive(true);
-            rightCliks+=1;
+            rightClicks+=1;
         }
-        else if (rightCliks == 2)
+        else if (rightClicks == 2)
         {
             levels[3].SetActive(true);
-            rightCliks+=1;
+            rightClicks+=1;
         }
 
         progressing = false;
@@ -206,7 +206,7 @@ public class Combat : MonoBehaviour
     }
 
     /// <summary>
-    /// Called from the MenuScript dialogue buttons; RandomEnemy uses and then advances
+    /// Called from the MenuScript dialogue buttons; SetUpEnemy uses and then advances
     /// enemyEncounter, so this must run once per encounter.
     /// </summary>
     public void CombatStart()
@@ -218,8 +218,7 @@ public class Combat : MonoBehaviour
         eleGenerator.StartGenerating();
 
         // Adds one second to each enemy's time limit.
-        float timeh = 1;
-        RandomEnemy(timeh);
+        SetUpEnemy(1);
 
         foreach (var bg in bgs) bg.transform.GetChild(0).GetComponent<OffsetScroller>().move = false;
 
@@ -233,35 +232,33 @@ public class Combat : MonoBehaviour
     }
 
     /// <summary>
-    /// Not random: enemyEncounter picks a fixed enemy, 0..2, each with a shorter timer (60, 50, 40
-    /// s plus timeh). Any other value leaves the previous enemy and timer unchanged.
+    /// enemyEncounter picks a fixed enemy, 0..2, each with a shorter timer (60, 50, 40 s plus
+    /// extraTime). Any other value leaves the previous enemy and timer unchanged.
     /// </summary>
-    void RandomEnemy(float timeh)
+    void SetUpEnemy(float extraTime)
     {
-        var rolls = enemyEncounter;
-
-        if (rolls == 0)
+        if (enemyEncounter == 0)
         {
             enemy.GetComponent<Enemy>().GenerateEnemy(100, Elements.Earth, Elements.Metal);
             enemy.GetComponent<SpriteRenderer>().sprite = enemiesSprites[0];
-            timer = 60f + timeh;
+            timer = 60f + extraTime;
         }
-        else if (rolls == 1)
+        else if (enemyEncounter == 1)
         {
             enemy.GetComponent<Enemy>().GenerateEnemy(100, Elements.Water, Elements.Thunder);
             enemy.GetComponent<SpriteRenderer>().sprite = enemiesSprites[1];
             // Raw quaternion (0,180,0,0) is non-normalized; Unity normalizes it to a 180° turn
             // about Y, flipping the sprite.
             enemy.transform.rotation = new Quaternion(0, 180, 0, 0);
-            timer = 50f + timeh;
+            timer = 50f + extraTime;
             timerText.enabled = true;
         }
-        else if (rolls == 2)
+        else if (enemyEncounter == 2)
         {
             enemy.GetComponent<Enemy>().GenerateEnemy(100, Elements.Darkness, Elements.Fire);
             enemy.GetComponent<SpriteRenderer>().sprite = enemiesSprites[2];
             enemy.transform.rotation = new Quaternion(0, 0, 0, 0);
-            timer = 40f + timeh;
+            timer = 40f + extraTime;
         }
 
         enemyEncounter++;
@@ -269,30 +266,29 @@ public class Combat : MonoBehaviour
 
     /// <summary>
     /// Reads enemyEncounter before CombatStart advances it, so dialogue and animator match the
-    /// enemy RandomEnemy will build.
+    /// enemy SetUpEnemy will build.
     /// </summary>
     public void SpawnStoryEnemy()
     {
-        var ran = enemyEncounter;
         TextBar.SetActive(true);
-        Dialogue[ran].SetActive(true);
+        Dialogue[enemyEncounter].SetActive(true);
 
         foreach (var bg in bgs) bg.transform.GetChild(0).GetComponent<OffsetScroller>().move = false;
 
         storyEnemy.SetActive(true);
         storyPlayer.GetComponent<Animator>().SetBool("Walk", false);
 
-        if (ran == 0)
+        if (enemyEncounter == 0)
         {
             storyEnemy.transform.rotation = new Quaternion(0, 0, 0, 0);
             storyEnemy.GetComponent<Animator>().runtimeAnimatorController = Resources.Load("Yuki") as RuntimeAnimatorController;
         }
-        else if (ran == 1)
+        else if (enemyEncounter == 1)
         {
             storyEnemy.transform.rotation = new Quaternion(0, 180, 0, 0);
             storyEnemy.GetComponent<Animator>().runtimeAnimatorController = Resources.Load("Kappa") as RuntimeAnimatorController;
         }
-        else if(ran == 2)
+        else if(enemyEncounter == 2)
         {
             storyEnemy.transform.rotation = new Quaternion(0, 0, 0, 0);
             storyEnemy.GetComponent<Animator>().runtimeAnimatorController = Resources.Load("Spider") as RuntimeAnimatorController;
@@ -300,7 +296,7 @@ public class Combat : MonoBehaviour
     }
 
     /// <summary>
-    /// By now enemyEncounter was already advanced in RandomEnemy, so the +1 picks the map after the
+    /// By now enemyEncounter was already advanced in SetUpEnemy, so the +1 picks the map after the
     /// one just fought.
     /// </summary>
     public void EndCombat()
@@ -332,21 +328,21 @@ public class Combat : MonoBehaviour
     /// </summary>
     public void ElementalAttack(Elements e, int count)
     {
-        int calculate = enemy.GetComponent<Enemy>().TakesDamage(count , e);
-        int ran = Random.Range(0, hits.Length);
+        int effect = enemy.GetComponent<Enemy>().TakesDamage(count , e);
+        int hitIndex = Random.Range(0, hits.Length);
         // Int overloads: X is 8..16 and Y is -4..9, whole units only.
         float randomNumberX = Random.Range(8, 17);
         float randomNumberY = Random.Range(-4, 10);
-        Vector3 randomheight = new Vector3 (randomNumberX, randomNumberY, -2f);
-        var tmp = Instantiate(hits[ran], randomheight, Quaternion.identity) as GameObject;
+        Vector3 randomPosition = new Vector3 (randomNumberX, randomNumberY, -2f);
+        var hit = Instantiate(hits[hitIndex], randomPosition, Quaternion.identity);
 
-        if (calculate == 1)
+        if (effect == 1)
         {
-            tmp.GetComponent<SpriteRenderer>().color = Color.green;
+            hit.GetComponent<SpriteRenderer>().color = Color.green;
         }
-        else if (calculate == 2)
+        else if (effect == 2)
         {
-            tmp.GetComponent<SpriteRenderer>().color = Color.red;
+            hit.GetComponent<SpriteRenderer>().color = Color.red;
         }
     }
 
