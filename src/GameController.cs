@@ -112,10 +112,8 @@ public class GameController : MonoBehaviour
     void ChangeElementsPosition()
     {
         // Each tile moves 4 units per second toward the other's starting position.
-        Vector3 tmp = Vector3.MoveTowards(currentClick.transform.position, last, Time.deltaTime * 4);
-        currentClick.transform.position = tmp;
-        Vector3 tmp2 = Vector3.MoveTowards(lastClick.transform.position, current, Time.deltaTime * 4);
-        lastClick.transform.position = tmp2;
+        currentClick.transform.position = Vector3.MoveTowards(currentClick.transform.position, last, Time.deltaTime * 4);
+        lastClick.transform.position = Vector3.MoveTowards(lastClick.transform.position, current, Time.deltaTime * 4);
 
         if (Vector3.Distance(currentClick.transform.position, last) < 0.001f && Vector3.Distance(lastClick.transform.position, current) < 0.001f)
         {
@@ -204,16 +202,16 @@ public class GameController : MonoBehaviour
 
         for (int i = 0; i < 6; i++)
         {
-            bool yesCont = false;
+            bool runFound = false;
 
             List<int> newRow = rows[i];
             List<GameObject> newRowGO = rowsTrans[i];
             List<GameObject> checkRow = new List<GameObject>();
             checkRow.Clear();
             int found = 0;
-            int isTrue = 0;
+            int lastValue = 0;
             int count = 0;
-            int iTwoLook = 0;
+            int value = 0;
             string elementName = string.Empty;
 
             // found counts the current run length; at a run of two the previous tile is added too,
@@ -221,13 +219,13 @@ public class GameController : MonoBehaviour
             for (int x = 0; x < 6; x++)
             {
                 
-                if (isTrue == 0) isTrue = newRow[x];
+                if (lastValue == 0) lastValue = newRow[x];
 
                 // x never passes 5 here, so the else branch does not run.
-                if (x <= 5) iTwoLook = newRow[x];
-                else iTwoLook = isTrue;
+                if (x <= 5) value = newRow[x];
+                else value = lastValue;
 
-                if (isTrue == iTwoLook)
+                if (lastValue == value)
                 {
                     if (x <= 5)
                     {
@@ -253,7 +251,7 @@ public class GameController : MonoBehaviour
                     }
                     checkRow.Clear();
                     killRow = true;
-                    yesCont = true;
+                    runFound = true;
                     count = 3;
                 }
                 else if (found == 4)
@@ -264,7 +262,7 @@ public class GameController : MonoBehaviour
                         elementName = it.name;
                     }
                     checkRow.Clear();
-                    yesCont = true;
+                    runFound = true;
                     count = 4;
                 }
                 else if (found == 5)
@@ -275,41 +273,41 @@ public class GameController : MonoBehaviour
                         elementName = it.name;
                     }
                     checkRow.Clear();
-                    yesCont = true;
+                    runFound = true;
                     count = 5;
                 }
 
                 if(found == 1) checkRow.Clear();
 
-                isTrue = iTwoLook;
+                lastValue = value;
             }   
 
-            if (yesCont)
+            if (runFound)
             {
                 // One attack per row, using the last matched element and run length.
                 combat.ElementalAttack(combat.CheckElement(elementName), count);
             }
 
-            yesCont = false;
+            runFound = false;
 
             List<int> newColum = columns[i];
             List<GameObject> newColumnGO = columnsTrans[i];
             List<GameObject> checkColum = new List<GameObject>();
             checkColum.Clear();
             found = 0;
-            isTrue = 0;
-            iTwoLook = 0;
+            lastValue = 0;
+            value = 0;
             count = 0;
 
             for (int y = 0; y < 6; y++)
             {
 
-                if (isTrue == 0) isTrue = newColum[y];
+                if (lastValue == 0) lastValue = newColum[y];
 
-                if (y <= 5) iTwoLook = newColum[y];
-                else iTwoLook = isTrue;
+                if (y <= 5) value = newColum[y];
+                else value = lastValue;
 
-                if (isTrue == iTwoLook)
+                if (lastValue == value)
                 {
                     if (y <= 5)
                     {
@@ -329,7 +327,7 @@ public class GameController : MonoBehaviour
                     {
                         columnListGO.Add(it);
                         elementName = it.name;
-                        yesCont = true;
+                        runFound = true;
                     }
                     checkColum.Clear();
                     killColumn = true;
@@ -341,7 +339,7 @@ public class GameController : MonoBehaviour
                     {
                         columnListGO.Add(it);
                         elementName = it.name;
-                        yesCont = true;
+                        runFound = true;
                     }
                     checkColum.Clear();
                     count = 4;
@@ -352,7 +350,7 @@ public class GameController : MonoBehaviour
                     {
                         columnListGO.Add(it);
                         elementName = it.name;
-                        yesCont = true;
+                        runFound = true;
                     }
                     checkColum.Clear();
                     count = 5;
@@ -360,10 +358,10 @@ public class GameController : MonoBehaviour
 
                 if (found == 1) checkColum.Clear();
 
-                isTrue = iTwoLook;
+                lastValue = value;
             }
 
-            if (yesCont)
+            if (runFound)
             {
 
 
@@ -391,10 +389,10 @@ public class GameController : MonoBehaviour
         }
 
         // If nothing matched, or the match ended the fight and hid the board, swapping is allowed
-        // again right away; otherwise WaitMazine allows it after the refill starts.
+        // again right away; otherwise RefillColumns allows it after the refill starts.
         if ((killRow || killColumn) && gameObject.activeInHierarchy)
         {
-            StartCoroutine(WaitMazine());
+            StartCoroutine(RefillColumns());
         }
         else canSwap = true;
     }
@@ -414,7 +412,7 @@ public class GameController : MonoBehaviour
     /// <summary>
     /// The short wait lets Destroy finish, so destroyed tiles are no longer counted as children.
     /// </summary>
-    IEnumerator WaitMazine()
+    IEnumerator RefillColumns()
     {
         yield return new WaitForSeconds(0.01f);
         List<List<GameObject>> columnCount = new List<List<GameObject>>();
@@ -428,9 +426,8 @@ public class GameController : MonoBehaviour
         foreach (Transform trans in elements)
         {
             // A tile with column 0 gives index -1 and throws.
-            int column_i = trans.GetComponent<ElementLocation>().column - 1;
-            List<GameObject> gj = columnCount[column_i];
-            gj.Add(trans.gameObject);
+            int columnIndex = trans.GetComponent<ElementLocation>().column - 1;
+            columnCount[columnIndex].Add(trans.gameObject);
         }
 
         int count = 0;
