@@ -94,7 +94,7 @@ public class Sotry : MonoBehaviour
     public void LeftButton()
     {
         
-        Deacvite();
+        DeactivateStoryBtn();
         progressing = false;
         continueBtn.SetActive(false);
         // On the first call, first is still true, so the left choice only hides the UI and skips
@@ -115,7 +115,7 @@ public class Sotry : MonoBehaviour
     }
     public void RightButton()
     {
-        Deacvite();
+        DeactivateStoryBtn();
         progressing = false;
         // storyProgress has already been advanced past the passage on screen, so 4 means the
         // tree-climbing question was answered "Yes".
@@ -132,7 +132,7 @@ public class Sotry : MonoBehaviour
     public void ContinueBtn()
     {
         
-        Deacvite();
+        DeactivateStoryBtn();
         progressing = false;
         // Each press moves continueProgress one step: 1 changes the map, 2 spawns a combat, 3 and
         // 5 record the right-hand choice, 4 and 6 spawn combats. Only ProgressStory1 at index 1
@@ -224,7 +224,7 @@ public class Sotry : MonoBehaviour
         }
         else if (storyProgress == 2)
         {
-            AcitvateStoryBtn();
+            ActivateStoryBtn();
             text.GetComponent<Text>().text = stories[storyProgress];
         }
         else if (storyProgress == 3)
@@ -233,7 +233,7 @@ public class Sotry : MonoBehaviour
             // the storyProgress == 4 check in RightButton.
             leftBtn.transform.GetChild(0).GetComponent<Text>().text = "No";
             rightBtn.transform.GetChild(0).GetComponent<Text>().text = "Yes";
-            AcitvateStoryBtn();
+            ActivateStoryBtn();
             text.GetComponent<Text>().text = stories[storyProgress];
         }
         else if (storyProgress == 4)
@@ -323,7 +323,7 @@ public class Sotry : MonoBehaviour
             Ending();
             progressing = true;
             storyTimer = 0;
-            Deacvite();
+            DeactivateStoryBtn();
         }
     }
 
@@ -347,7 +347,7 @@ public class Sotry : MonoBehaviour
         SoundManager.Instance.PlaySound(4);
     }
 
-    private void AcitvateStoryBtn()
+    private void ActivateStoryBtn()
     {
         leftBtn.SetActive(true);
         rightBtn.SetActive(true);
@@ -355,7 +355,7 @@ public class Sotry : MonoBehaviour
         text.SetActive(true);
     }
 
-    private void Deacvite()
+    private void DeactivateStoryBtn()
     {
         leftBtn.SetActive(false);
         rightBtn.SetActive(false);
