@@ -19,12 +19,12 @@ public class MenuScript : MonoBehaviour
     private Sotry story;
     [SerializeField]
     private GameObject[] text;
-    int plis;
+    int nextPresses;
 
 
     void Start()
     {
-        plis = 0;
+        nextPresses = 0;
         SoundManager.Instance.PlaySound(0);
     }
 
@@ -38,31 +38,31 @@ public class MenuScript : MonoBehaviour
 
 
     /// <summary>
-    /// Third press hands off to the story and shows the game; further presses only raise plis.
+    /// Third press hands off to the story and shows the game; further presses only raise nextPresses.
     /// </summary>
     public void PressNext()
     {
-        if (plis == 0)
+        if (nextPresses == 0)
         {
             text[0].SetActive(false);
 
             text[1].SetActive(true);
         }
-        else if (plis == 1)
+        else if (nextPresses == 1)
         {
             text[1].SetActive(false);
 
             text[2].SetActive(true);
         }
-        else if (plis == 2)
+        else if (nextPresses == 2)
         {
-            // Sets progressing false so Combat's story timer starts.
+            // Sets the story's progressing false so its timer starts.
             story.Prorgress();
             dialogue.SetActive(false);
             game.SetActive(true);
             part.SetActive(false);
         }
-        plis++;
+        nextPresses++;
     }
 
     /// <summary>
