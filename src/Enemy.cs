@@ -9,11 +9,11 @@ public class Enemy : MonoBehaviour
     [SerializeField]
     private Combat.Elements weakness, strenght;
 
-    Combat comb;
+    Combat combat;
 
     void Awake()
     {
-        comb = FindObjectOfType<Combat>();
+        combat = FindObjectOfType<Combat>();
     }
 
 
@@ -30,25 +30,25 @@ public class Enemy : MonoBehaviour
     /// </summary>
     public int TakesDamage(int damage, Combat.Elements element)
     {
-        int correct = 0;
+        int effect = 0;
 
         if (element == weakness)
         {
             damage *= 2;
-            correct = 2;
+            effect = 2;
         }
 
         if (element == strenght)
         {
             hp += 2;
-            correct = 1;
+            effect = 1;
         }
 
         hp -= damage;
 
         // Ends combat on every hit at or below zero hp, not only the first.
-        if (hp <= 0) comb.EndCombat();
+        if (hp <= 0) combat.EndCombat();
 
-        return correct;
+        return effect;
     }
 }
