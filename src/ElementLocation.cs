@@ -14,17 +14,17 @@ public class ElementLocation : MonoBehaviour
     {
         // Strips digits from the parent name, so "C3" and "C" both count as a column parent; the
         // trigger's own name must be its number.
-        string name = Regex.Replace(col.transform.parent.name, "[0-9]", string.Empty);
+        string parentName = Regex.Replace(col.transform.parent.name, "[0-9]", string.Empty);
 
-        if (name == "C")
+        if (parentName == "C")
         {
             column = System.Convert.ToInt32(col.gameObject.name);
         }
-        else if (name == "R")
+        else if (parentName == "R")
         {
             row = System.Convert.ToInt32(col.gameObject.name);
         }
-        else if (name == "Grid")
+        else if (parentName == "Grid")
         {
             inGridTrue = true;
         }
