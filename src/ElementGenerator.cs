@@ -57,15 +57,15 @@ public class ElementGenerator : MonoBehaviour
     {
         for (int i = 0; i < amount; i++)
         {
-            var tmp = Instantiate(ElementsTemplate, spawnPoint, Quaternion.identity) as GameObject;
-            tmp.GetComponent<Rigidbody2D>().isKinematic = false;
-            tmp.transform.SetParent(elementParent);
+            var element = Instantiate(ElementsTemplate, spawnPoint, Quaternion.identity);
+            element.GetComponent<Rigidbody2D>().isKinematic = false;
+            element.transform.SetParent(elementParent);
             // Layer 8 must be in GameController's raycast mask for tiles to be clickable.
-            tmp.layer = 8;
+            element.layer = 8;
             int rand = Random.Range(0, 6);
-            tmp.GetComponent<SpriteRenderer>().sprite = elementSprites[rand];
+            element.GetComponent<SpriteRenderer>().sprite = elementSprites[rand];
             // Names are 1-based ("1".."6"); CheckGrid and CheckElement parse them as ints.
-            tmp.name = (rand + 1).ToString();
+            element.name = (rand + 1).ToString();
             yield return new WaitForSeconds(0.5f);
         }
     }
